@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GameMenuManager : MonoBehaviour {
+
+	void Start () {
+	}
+
+	void Update () {
+	}
+}
