@@ -88,6 +88,9 @@ public class Host
             if (b.enabled && b.GetComponent<tk2dSprite>() is tk2dSprite sprite && sprite.CurrentSprite != "") s.AppendLine($"button {b.name}: {sprite.CurrentSprite}");
         foreach (Transform m in Shown<Transform>(Scene.Missions).Where(t => t.GetComponent<tk2dUIItem>() != null))
             s.AppendLine($"{m.name} {(m.GetComponent<tk2dUIItem>().enabled ? "open" : "locked")}, stars {m.Find("Stars").Cast<Transform>().Count(t => t.GetComponent<tk2dSprite>().color.g > 0.5f)}");
+        foreach (infoSkill row in Shown<infoSkill>(UpgradeManager.instance.gameObject))
+            s.AppendLine($"upgrade row {row.name} " + (row.Unlock.activeSelf ? "unlocked, levels "
+                + string.Concat(row.LevelSkill.transform.Cast<Transform>().Select(t => t.GetComponent<tk2dSprite>().CurrentSprite.Last())) : "locked"));
         foreach (Transform item in Shown<Transform>(Scene.ShopItems).Where(t => t.parent == Scene.ShopItems.transform))
             s.AppendLine($"shop item {item.name} {(item.GetChild(0).GetComponent<tk2dSprite>().color.r > 0.9f ? "focused" : "grey")} at point {Math.Round((item.position.x - ShopManager.instance.Cam.transform.position.x) * 100)} {Math.Round(item.position.y * 100)}");
         var sounds = new List<string>();

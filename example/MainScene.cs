@@ -13,7 +13,8 @@ public class MainScene
     static readonly string[] Flyers = { "Bee", "Bird", "Crow", "Owl", "Vampire" };
 
     public readonly Dictionary<string, tk2dUIItem> Buttons = new Dictionary<string, tk2dUIItem>();
-    public GameObject Hero, AllEnemy, Missions, ShopItems;
+    public readonly Dictionary<string, tk2dTextMesh> Texts = new Dictionary<string, tk2dTextMesh>();
+    public GameObject Hero, Pool, AllEnemy, Missions, ShopItems;
 
     /// <summary>Unloads whatever ran before, as a new start of the program would, and loads the main scene.</summary>
     public static MainScene Load(bool isLoadLocal = true)
@@ -52,7 +53,12 @@ public class MainScene
 
     static T Add<T>(GameObject go) where T : Component, new() => go.AddComponent<T>();
 
-    static tk2dTextMesh Text(string name, GameObject parent, string text = "") { var t = Add<tk2dTextMesh>(Obj(name, parent)); t.text = text; return t; }
+    tk2dTextMesh Text(string name, GameObject parent, string text = "")
+    {
+        var t = Texts[name] = Add<tk2dTextMesh>(Obj(name, parent));
+        t.text = text;
+        return t;
+    }
 
     static BoxCollider2D Box(GameObject go, float w, float h, bool trigger, float offsetY = 0)
     {
@@ -114,7 +120,7 @@ public class MainScene
         Box(ground, 40, 1, false);
 
         // The pools, the enemies on the field and the gold shown.
-        GameObject pool = Obj("PoolAll");
+        GameObject pool = Pool = Obj("PoolAll");
         var poolAll = Add<PoolAll>(pool);
         foreach (string kind in EnemyKinds.Concat(new[] { "Gold", "Gem" })) Obj(kind, pool);
         poolAll.ROOM_GOLD_POOL = pool.transform.Find("Gold");
@@ -175,6 +181,7 @@ public class MainScene
         gp.objPause = Obj("objPause", gp.allMenu);
         Text("txtPause", gp.objPause, "PAUSE");
         gp.ENDGAME = Obj("ENDGAME", gp.allMenu);
+        gp.ENDGAME.SetActive(false);
         gp.UiPanelEndGame = Obj("UiPanelEndGame", gp.ENDGAME, 0, 7);
         gp.txtScoreEndGame = gm.txtScoreEndGame = Text("txtScoreEndGame", gp.UiPanelEndGame);
         gm.txtBestScoreEndGame = Text("txtBestScoreEndGame", gp.UiPanelEndGame);
@@ -223,9 +230,9 @@ public class MainScene
             info.Lock = Obj("Lock", row);
             info.LevelSkill = Obj("LevelSkill", info.Unlock);
             for (int l = 0; l < 5; l++) Add<tk2dSprite>(Obj("level" + (l + 1), info.LevelSkill));
-            info.Price = Text("Price", info.Unlock).gameObject;
+            info.Price = Text("Price" + i, info.Unlock).gameObject;
             info.iconClock = Obj("iconClock", info.Unlock);
-            info.Duration = Text("Duration", info.Unlock);
+            info.Duration = Text("Duration" + i, info.Unlock);
             info.buttonUpGrade = Button("buttonUpgradeClick" + i, info.Unlock, row, "buttonUpgradeClick");
             Add<BoxCollider>(info.buttonUpGrade);
             info.BgButtonUpgrade = info.buttonUpGrade.GetComponent<tk2dSprite>();

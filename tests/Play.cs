@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game through the example host, with its own saved data and the printed lines caught.</summary>
+public sealed class Play : IDisposable
+{
+    public readonly Host Host;
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    public Play(string savedData = "{}", bool isLoadLocal = true)
+    {
+        PlayerPrefs.FilePath = Path.GetTempFileName();
+        File.WriteAllText(PlayerPrefs.FilePath, savedData);
+        Console.SetOut(output);
+        Host = new Host(isLoadLocal);
+    }
+
+    public static string Saved(int gold, string myItems = "01-10-20-30-40-50-60", string upgrades = "10-20-30-40-50-60") =>
+        $"{{\"ints\":{{\"KEYGOLD\":{gold}}},\"strings\":{{\"KEYMYITEM\":\"{myItems}\",\"KEYUPGRADE\":\"{upgrades}\"}}}}";
+
+    /// <summary>Runs typed commands, one a line; returns what was printed meanwhile.</summary>
+    public string Run(params string[] commands)
+    {
+        output.GetStringBuilder().Clear();
+        foreach (string command in commands) output.Write(Host.Run(command));
+        return output.ToString();
+    }
+
+    public string Text(string name) => Host.Scene.Texts[name].text;
+    public Transform Hero => Host.Scene.Hero.transform;
+    public EnemyController[] Enemies => Host.Scene.AllEnemy.transform.Cast<Transform>().Select(t => t.GetComponent<EnemyController>()).ToArray();
+
+    /// <summary>Waits until the condition holds, at most the given frames; false if it never does.</summary>
+    public bool Until(Func<bool> condition, int frames = 3000)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            if (condition()) return true;
+            Host.Wait(1);
+        }
+        return condition();
+    }
+
+    /// <summary>Takes an enemy of a kind from its pool onto the field, as SpawnEnemys does.</summary>
+    public EnemyController Spawn(string kind, Vector3 position)
+    {
+        Transform enemy = Host.Scene.Pool.transform.Find(kind).GetChild(0);
+        enemy.gameObject.SetActive(true);
+        enemy.parent = Host.Scene.AllEnemy.transform;
+        enemy.position = position;
+        InfoEnemy info = DataEnemys.listEnemys.First(e => e.name == kind);
+        var controller = enemy.GetComponent<EnemyController>();
+        controller.LoadInfoEnemys(info.id, info.name, info.hp, info.speed, info.gold, 1, 1, 1, 10);
+        return controller;
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        File.Delete(PlayerPrefs.FilePath);
+    }
+}
