@@ -75,7 +75,7 @@ public class Gold : MonoBehaviour
     {
         if (other.gameObject.tag == "weapon")
         {
-            if (gameObject.name == "Gem(Clone)")
+            if (gameObject.name == "Gem")
             {
                 GameManager.instance.updateGold(GameManager.instance.getGold() + 10);
             }

@@ -56,8 +56,17 @@ public sealed class Play : IDisposable
         enemy.position = position;
         InfoEnemy info = DataEnemys.listEnemys.First(e => e.name == kind);
         var controller = enemy.GetComponent<EnemyController>();
+        controller.Facing();
         controller.LoadInfoEnemys(info.id, info.name, info.hp, info.speed, info.gold, 1, 1, 1, 10);
         return controller;
+    }
+
+    /// <summary>An Owl meets the hero's head while it rises above y 5.4: the hero dies.</summary>
+    public void MeetHeadRising()
+    {
+        Assert.True(Until(() => PlayerController.instance.isJumpUp && Hero.position.y > 5.6f));
+        Spawn("Owl", Hero.position + new Vector3(0, 0.8f, 0));
+        Assert.True(Until(() => PlayerController.instance.isPlayerDie, 5));
     }
 
     public void Dispose()
