@@ -34,10 +34,13 @@ public class Host
             case "up":
                 if (!Scene.Buttons.TryGetValue(arg, out tk2dUIItem item)) return "no button " + arg + "\n";
                 if (!item.enabled || !item.gameObject.activeInHierarchy) return arg + " is not shown\n";
-                if (words[0] != "up") { Input.SetMouseButton(true); item.Down(); }
-                if (words[0] != "down") { item.Release(); Input.SetMouseButton(false); }
-                if (words[0] == "tap") item.Click();
-                return "";
+                Engine.Step(() =>
+                {
+                    if (words[0] != "up") { Input.SetMouseButton(true); item.Down(); }
+                    if (words[0] != "down") { item.Release(); Input.SetMouseButton(false); }
+                    if (words[0] == "tap") item.Click();
+                });
+                return Engine.QuitRequested ? null : "";
             case "key":
                 if (!Enum.TryParse(arg, true, out KeyCode key) || words.Length < 3) return "usage: key A|D|Escape down|up\n";
                 Input.SetKey(key, words[2] == "down");

@@ -132,3 +132,189 @@ public class PlayTests
         Assert.False(lying.gameObject.activeSelf);
     }
 }
+
+public class FieldTests
+{
+    [Fact]
+    public void EachEnemyKindActsByItsOwnScript()
+    {
+        using var play = new Play();
+        play.Run("wait 2");
+        play.Host.Scene.Hero.SetActive(false);
+        var pig = play.Spawn("Pig", new Vector3(10, 1.5f, 0));
+        var alpaca = play.Spawn("Alpaca", new Vector3(-3, 1.5f, 0));
+        var cow = play.Spawn("Cow", new Vector3(0, 1.5f, 0));
+        var chick = play.Spawn("Chick", new Vector3(-4, 1.5f, 0));
+        var buffalow = play.Spawn("Buffalow", new Vector3(6, 1.5f, 0));
+        var bee = play.Spawn("Bee", new Vector3(-5, 9, 0));
+        var bird = play.Spawn("Bird", new Vector3(3.6f, 11, 0));
+        var crow = play.Spawn("Crow", new Vector3(12, 9, 0));
+        var owl = play.Spawn("Owl", new Vector3(12, 10, 0));
+        var vampire = play.Spawn("Vampire", new Vector3(-5, 10, 0));
+        var ironPig = play.Spawn("IronPig", new Vector3(10, 1.5f, 0));
+        var seen = new System.Collections.Generic.HashSet<string>();
+        float beeLow = 99, chickHigh = 0, buffalowHigh = 0, birdY = 0;
+        float crowNear = Vector3.Distance(crow.transform.position, play.Hero.position);
+        for (int frame = 1; frame <= 900; frame++)
+        {
+            play.Host.Wait(1);
+            foreach (EnemyController e in new[] { cow, chick, buffalow, ironPig })
+                seen.Add(e.name + " " + e.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+            if (pig.transform.eulerAngles.y > 90) seen.Add("Pig turned");
+            if (alpaca.transform.eulerAngles.y < 90 && alpaca.transform.position.x > 3) seen.Add("Alpaca turned");
+            beeLow = System.Math.Min(beeLow, bee.transform.position.y);
+            if (beeLow < 8.01f && bee.transform.position.y > 8.9f) seen.Add("Bee back up");
+            chickHigh = System.Math.Max(chickHigh, chick.transform.position.y);
+            buffalowHigh = System.Math.Max(buffalowHigh, buffalow.transform.position.y);
+            if (frame == 200) birdY = bird.transform.position.y;
+            float alpha = vampire.GetComponent<tk2dSprite>().color.a;
+            if (alpha < 0.05f) seen.Add("Vampire hidden");
+            if (alpha > 0.9f && seen.Contains("Vampire hidden")) seen.Add("Vampire back");
+            crowNear = System.Math.Min(crowNear, Vector3.Distance(crow.transform.position, play.Hero.position));
+            if (ironPig.transform.childCount > 1 && ironPig.transform.GetChild(1).position.y > 5) seen.Add("BulletPig up");
+        }
+        Assert.Contains("Pig turned", seen);
+        Assert.Contains("Alpaca turned", seen);
+        Assert.True(seen.Contains("Cow sleep") || seen.Contains("Cow idle"));
+        Assert.Equal("move", cow.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+        Assert.Contains("Chick fly", seen);
+        Assert.True(chickHigh > 2.5f);
+        Assert.Contains("Buffalow beingpow", seen);
+        Assert.Contains("Buffalow pow", seen);
+        Assert.True(buffalowHigh > 2);
+        Assert.Contains("Bee back up", seen);
+        Assert.Equal(6, birdY, 2);
+        Assert.True(crowNear < 1.5f);
+        Assert.Contains("Vampire back", seen);
+        Assert.Contains("IronPig shot", seen);
+        Assert.Contains("BulletPig up", seen);
+        Assert.False(owl.gameObject.activeSelf);
+        Assert.Equal("Owl", owl.transform.parent.name);
+    }
+}
+
+public class MenuTests
+{
+    [Fact]
+    public void PauseResumesRestartStartsTheRunAgainAndHomeReturnsToTheMenu()
+    {
+        using var play = new Play("{\"ints\":{\"KEYBESTSCORE\":3}}");
+        play.Run("tap TapToPlayClick", "wait 100", "tap buttonPauseClick");
+        Vector3 paused = play.Hero.position;
+        play.Run("wait 20");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(paused, play.Hero.position);
+        Assert.Contains("PAUSE", play.Run("show"));
+        play.Run("tap ButtonReStartClick", "wait 2");
+        Assert.Equal(1, Time.timeScale);
+        Assert.NotEqual(paused, play.Hero.position);
+        Assert.DoesNotContain("PAUSE", play.Run("show"));
+
+        GameManager.instance.iScore = 5;
+        play.MeetHeadRising();
+        Assert.True(play.Until(() => GameManager.instance.isEndGame && play.Text("txtScoreEndGame") == "5", 400));
+        play.Run("wait 5", "tap ButtonReStartClick");
+        Assert.Equal(0, GameManager.instance.iScore);
+        Assert.Empty(play.Enemies);
+        Assert.False(PlayerController.instance.isPlayerDie);
+        Assert.True(play.Until(() => play.Enemies.Length > 0, 60));
+
+        play.Run("wait 100", "tap buttonPauseClick", "tap HomeClick", "wait 1");
+        Assert.Empty(play.Enemies);
+        Assert.True(play.Host.Scene.Missions.activeInHierarchy);
+        Assert.False(GamePlayManager.instance.gameObject.activeSelf);
+        Assert.Equal(0, CameraManager.instance.transform.position.x);
+        Assert.Equal("BESTSCORE 5", play.Text("txtBestScoreMenuGame"));
+    }
+
+    [Fact]
+    public void MusicAndSoundButtonsMuteAndShowTheirState()
+    {
+        using var play = new Play();
+        AudioSource menu = AudioManager.instance.audioMenu.GetComponent<AudioSource>();
+        AudioSource game = AudioManager.instance.audioOnGame.GetComponent<AudioSource>();
+        AudioSource effects = AudioEffect.instance.audioSource;
+        play.Run("tap ButtonMusicClick", "tap ButtonSoundClick");
+        Assert.Contains("button ButtonMusicClick: btnMusicX", play.Run("show"));
+        Assert.Contains("button ButtonSoundClick: btnSoundX", play.Run("show"));
+        Assert.True(menu.mute && game.mute && effects.mute);
+        play.Run("tap ButtonSoundClick", "tap TapToPlayClick", "wait 60", "tap buttonPauseClick");
+        Assert.False(effects.mute);
+        Assert.Contains("button ButtonMusicClickOnGame: btnMusicX", play.Run("show"));
+        play.Run("tap ButtonMusicClickOnGame");
+        Assert.Contains("button ButtonMusicClickOnGame: btnMusicO", play.Run("show"));
+        Assert.False(menu.mute || game.mute);
+    }
+
+    [Fact]
+    public void RateOpensTheStoreAddress()
+    {
+        using var play = new Play();
+        Assert.Contains("OpenURL " + GameManager.urlRate, play.Run("tap ButtonRate"));
+    }
+
+    [Fact]
+    public void MissionsShowWhichAreOpenAndTheirRates()
+    {
+        using var play = new Play("{\"strings\":{\"Mission On\":\"11-21-30-40-50-60-70-80\",\"Mission Rate\":\"13-22-30-40-50-60-70-80\"}}");
+        string shown = play.Run("show");
+        Assert.Contains("Mission1 open, stars 3", shown);
+        Assert.Contains("Mission2 open, stars 2", shown);
+        Assert.Contains("Mission3 locked, stars 0", shown);
+        Transform missions = play.Host.Scene.Missions.transform.GetChild(0);
+        Assert.False(missions.GetChild(1).GetChild(0).gameObject.activeSelf);
+        Assert.True(missions.GetChild(2).GetChild(0).gameObject.activeSelf);
+        Assert.Equal("Mission3 is not shown\n", play.Run("tap Mission3"));
+    }
+}
+
+public class RuleTests
+{
+    [Fact]
+    public void TheBestScoreIsKeptOnlyWhenBeaten()
+    {
+        using var play = new Play("{\"ints\":{\"KEYBESTSCORE\":12}}");
+        GameManager.instance.iScore = 5;
+        GameManager.instance.checkBestScore();
+        Assert.Equal("BESTSCORE 12", play.Text("txtBestScoreEndGame"));
+        GameManager.instance.iScore = 20;
+        GameManager.instance.checkBestScore();
+        Assert.Equal(20, PlayerPrefs.GetInt("KEYBESTSCORE"));
+        Assert.Equal("BESTSCORE 20", play.Text("txtBestScoreEndGame"));
+    }
+
+    [Fact]
+    public void ThePoolDropsNoGoldWhenItHasTooFew()
+    {
+        using var play = new Play();
+        PoolAll.instance.SpawnGold(31, new Vector3(1, 3, 0), 1);
+        Assert.Equal(0, PoolAll.instance.ROOM_GOLD_SHOW.childCount);
+        PoolAll.instance.SpawnGold(30, new Vector3(1, 3, 0), 1);
+        Assert.Equal(30, PoolAll.instance.ROOM_GOLD_SHOW.childCount);
+    }
+
+    [Fact]
+    public void TheHeroIsHeldInsideTheFrame()
+    {
+        using var play = new Play();
+        play.Run("key A down", "wait 300");
+        float xMin = -CameraManager.instance.frame + 0.5f, xMax = CameraManager.instance.frame + 7.2f - 0.5f;
+        Assert.InRange(play.Hero.position.x, xMin - 0.14f, xMin);
+        play.Run("key A up", "key D down", "wait 600");
+        Assert.InRange(play.Hero.position.x, xMax, xMax + 0.14f);
+    }
+
+    [Fact]
+    public void AfterAContinueEnemiesCannotKillTheHeroFor300Frames()
+    {
+        using var play = new Play();
+        play.Run("tap TapToPlayClick", "wait 20");
+        GamePlayManager.instance.setConti();
+        Assert.True(play.Until(() => PlayerController.instance.isJumpUp && play.Hero.position.y > 5.6f));
+        play.Spawn("Owl", play.Hero.position + new Vector3(0, 0.8f, 0));
+        play.Run("wait 5");
+        Assert.False(PlayerController.instance.isPlayerDie);
+        Assert.True(play.Until(() => !GamePlayManager.isContinues, 300));
+        play.MeetHeadRising();
+    }
+}

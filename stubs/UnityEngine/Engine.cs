@@ -47,8 +47,8 @@ namespace UnityEngine
                 if (go.activeInHierarchy) foreach (Component c in go.components.ToList()) Awake(c);
         }
 
-        /// <summary>Runs one frame.</summary>
-        public static void Step()
+        /// <summary>Runs one frame; a touch given by the host is handled at the start of its updates.</summary>
+        public static void Step(Action touch = null)
         {
             Time.Advance();
             foreach (MonoBehaviour mb in Running(false))
@@ -58,6 +58,7 @@ namespace UnityEngine
                 foreach (MonoBehaviour mb in Running(true)) Call(mb, "FixedUpdate");
                 Physics2D.Step();
             }
+            touch?.Invoke();
             foreach (MonoBehaviour mb in Running(true)) Call(mb, "Update");
             foreach (Coroutine c in coroutines.ToList())
                 if (!c.done && coroutines.Contains(c) && c.Ready()) c.Advance();
