@@ -19,17 +19,22 @@ public sealed class Play : IDisposable
         File.WriteAllText(PlayerPrefs.FilePath, savedData);
         Console.SetOut(output);
         Host = new Host(isLoadLocal);
+        Started = Run();
     }
+
+    /// <summary>What was printed while the game started.</summary>
+    public readonly string Started;
 
     public static string Saved(int gold, string myItems = "01-10-20-30-40-50-60", string upgrades = "10-20-30-40-50-60") =>
         $"{{\"ints\":{{\"KEYGOLD\":{gold}}},\"strings\":{{\"KEYMYITEM\":\"{myItems}\",\"KEYUPGRADE\":\"{upgrades}\"}}}}";
 
-    /// <summary>Runs typed commands, one a line; returns what was printed meanwhile.</summary>
+    /// <summary>Runs typed commands, one a line; returns what was printed since the last call.</summary>
     public string Run(params string[] commands)
     {
-        output.GetStringBuilder().Clear();
         foreach (string command in commands) output.Write(Host.Run(command));
-        return output.ToString();
+        string printed = output.ToString();
+        output.GetStringBuilder().Clear();
+        return printed;
     }
 
     public string Text(string name) => Host.Scene.Texts[name].text;
@@ -67,6 +72,15 @@ public sealed class Play : IDisposable
         Assert.True(Until(() => PlayerController.instance.isJumpUp && Hero.position.y > 5.6f));
         Spawn("Owl", Hero.position + new Vector3(0, 0.8f, 0));
         Assert.True(Until(() => PlayerController.instance.isPlayerDie, 5));
+    }
+
+    /// <summary>The hero meets an enemy and sinks; returns what was printed until the end panel is in.</summary>
+    public string Die()
+    {
+        output.GetStringBuilder().Clear();
+        MeetHeadRising();
+        Assert.True(Until(() => GamePlayManager.instance.ENDGAME.activeInHierarchy, 400));
+        return output.ToString();
     }
 
     public void Dispose()
