@@ -50,6 +50,7 @@ namespace UnityEngine
         /// <summary>Runs one frame; a touch given by the host is handled at the start of its updates.</summary>
         public static void Step(Action touch = null)
         {
+            if (WWW.InFlight) System.Threading.Thread.Sleep(20);
             Time.Advance();
             foreach (MonoBehaviour mb in Running(false))
                 if (!mb.started) { mb.started = true; Call(mb, "Start"); }

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -178,6 +179,9 @@ namespace UnityEngine
         public byte[] bytes { get; private set; } = new byte[0];
         public string error { get; private set; }
         public bool isDone => task.IsCompleted;
+        static int inFlight;
+        /// <summary>While a download is on its way, frames take their real 0.02 s, as the engine's do.</summary>
+        internal static bool InFlight => inFlight > 0;
 
         public WWW(string url)
         {
@@ -186,6 +190,7 @@ namespace UnityEngine
                 var uri = new Uri(url);
                 url = BaseUrl.TrimEnd('/') + uri.PathAndQuery;
             }
+            Interlocked.Increment(ref inFlight);
             task = Fetch(url);
         }
 
@@ -198,6 +203,7 @@ namespace UnityEngine
                 else error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (Exception e) { error = e.Message; }
+            finally { Interlocked.Decrement(ref inFlight); }
         }
     }
 }
