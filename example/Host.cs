@@ -86,6 +86,8 @@ public class Host
         foreach (EnemyController e in Shown<EnemyController>(Scene.AllEnemy))
             s.AppendLine($"enemy {e.gameObject.name} id {e.id} hp {e.hp} at {e.transform.position} {e.GetComponent<tk2dSpriteAnimator>().CurrentClip.name}{(e.isEDie ? " dead" : "")}");
         s.AppendLine("power " + (SkillController.idSkill < 0 ? "none" : SkillController.idSkill.ToString()));
+        Transform pickup = SkillController.instance.transform;
+        if (pickup.position.x < 50) s.AppendLine($"power pickup {pickup.GetComponent<tk2dSprite>().CurrentSprite} at {pickup.position}");
         s.AppendLine("gold " + PlayerPrefs.GetInt("KEYGOLD"));
         foreach (tk2dUIItem b in roots.SelectMany(Shown<tk2dUIItem>))
             if (b.enabled && b.GetComponent<tk2dSprite>() is tk2dSprite sprite && sprite.CurrentSprite != "") s.AppendLine($"button {b.name}: {sprite.CurrentSprite}");
