@@ -88,6 +88,8 @@ public class Host
         s.AppendLine("power " + (SkillController.idSkill < 0 ? "none" : SkillController.idSkill.ToString()));
         Transform pickup = SkillController.instance.transform;
         if (pickup.position.x < 50) s.AppendLine($"power pickup {pickup.GetComponent<tk2dSprite>().CurrentSprite} at {pickup.position}");
+        GameObject falling = SkillController.instance.SKILL4;
+        if (falling.activeInHierarchy) s.AppendLine("SKILL4 at " + string.Join(", ", falling.transform.Cast<Transform>().Select(t => t.position)));
         s.AppendLine("gold " + PlayerPrefs.GetInt("KEYGOLD"));
         foreach (tk2dUIItem b in roots.SelectMany(Shown<tk2dUIItem>))
             if (b.enabled && b.GetComponent<tk2dSprite>() is tk2dSprite sprite && sprite.CurrentSprite != "") s.AppendLine($"button {b.name}: {sprite.CurrentSprite}");

@@ -293,7 +293,13 @@ public class MainScene
         var skills = Add<SkillController>(skill);
         skills.allEnemy = AllEnemy.transform;
         skills.SNOW = Obj("SNOW");
-        skills.SKILL4 = Obj("SKILL4");
+        skills.SKILL4 = Obj("SKILL4", camera);
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject falling = Obj("Falling" + (i + 1), skills.SKILL4, 1.2f + i * 2.4f, 8);
+            Add<tk2dSprite>(falling);
+            Add<Skill5>(falling);
+        }
         skills.SKILL3 = Obj("SKILL3", null, 3.6f, 7, "weaponSkill");
         Box(skills.SKILL3, 1, 1, true);
         var clone = Add<CharSkill>(skills.SKILL3);

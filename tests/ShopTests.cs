@@ -199,6 +199,9 @@ public class PowerTests
                 Transform piece = PoolAll.instance.ROOM_GOLD_SHOW.GetChild(0);
                 piece.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
                 Assert.True(play.Until(() => PlayerPrefs.GetInt("KEYGOLD") == gold + 1, 200));
+                Transform falling = SkillController.instance.SKILL4.transform;
+                Assert.True(play.Until(() => falling.Cast<Transform>().Any(t => t.localPosition.y < 7), 60));
+                Assert.Contains("\nSKILL4 at ", play.Run("show"));
                 break;
             case 6:
                 Assert.True(pig.isEDie && owl.isEDie);
