@@ -98,6 +98,9 @@ public class AdmobManager : MonoBehaviour {
 
     public void ShowVideoAd()
     {
+        // An interstitial shows only once, so each call takes a new one.
+        m_VideoAd = new InterstitialAd(m_idVideoAds);
+        m_VideoAd.OnAdLoaded += OnVideoAdLoaded;
         m_VideoAd.LoadAd(GetAdRequest());
     }
 

@@ -58,8 +58,6 @@ public class AudioManager : MonoBehaviour {
   public void SlowMusicOnGame (bool isSlowD) {
     if(isSlowD) {
       audioOnGame.GetComponent<AudioSource>().Play();
-    } else {
-      audioOnGame.GetComponent<AudioSource>().Stop();
     }
     StartCoroutine(slowOnGame(isSlowD));
   }

@@ -37,6 +37,7 @@ public class Bee : MonoBehaviour
         yMin = 8f;
         startFly = transform.position.y;
         endFly = yMin;
+        isFlyUp = false;
         timeFly = 0.8f;
         distanceFlyUp = transform.position.y - yMin;
         // Speed comes from the first leg; for example, spawning at y 12 gives 4 / 0.8 = 5 units

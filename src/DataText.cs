@@ -34,7 +34,7 @@ public class DataText {
 			string s2 = (string) listContenText[i]["s2"];
 			string s3 = (string) listContenText[i]["s3"];
 			string s4 = (string) listContenText[i]["s4"];
-			string s5 = (string) listContenText[i]["s6"];
+			string s5 = (string) listContenText[i]["s5"];
 
 
 			infoTextConten infotext = new infoTextConten (id, s0, s1, s2, s3, s4, s5);

@@ -145,15 +145,6 @@ public class EnemyController : MonoBehaviour
             return;
         }
 
-        if (transform.position.x >= xMax)
-        {
-            return;
-        }
-        if (transform.position.x <= xMin)
-        {
-            return;
-        }
-
         transform.position = new Vector3(Mathf.Clamp(transform.position.x, xMin, xMax), transform.position.y, transform.position.z);
 
         if (transform.position.x >= xMax - 0.1f)
@@ -245,7 +236,10 @@ public class EnemyController : MonoBehaviour
     void EnemyHit()
     {
         AudioEffect.instance.playSoundEnemy(gameObject.name + "_hit");
-        oldAnim = anim.CurrentClip.name;
+        if (anim.CurrentClip.name != "die")
+        {
+            oldAnim = anim.CurrentClip.name;
+        }
         if (id != 11)
         {
             anim.Play("die");
@@ -305,6 +299,7 @@ public class EnemyController : MonoBehaviour
 
     IEnumerator flickBossOff()
     {
+        timeFlick = 0.3f;
         for (int i = 0; i < 100; i++)
         {
             yield return new WaitForSeconds(timeFlick);

@@ -193,7 +193,6 @@ public class PlayerController : MonoBehaviour {
 	
 	public void CollEnemys(float distancePlus)
 	{
-		AudioEffect.instance.playSoundPlayerAttack();
         if (SkillController.idSkill == 1)
         {
             AudioEffect.instance.playSoundPlayerBlast();
@@ -408,10 +407,9 @@ public class PlayerController : MonoBehaviour {
 				{
 					splash.instance.FullImage();
 				}
-				
+				AudioEffect.instance.playSoundEndGame();
 			}
 			GameManager.instance.isEndGame = true;
-			AudioEffect.instance.playSoundEndGame();
 		}
 	}
 	

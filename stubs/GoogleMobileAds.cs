@@ -1,5 +1,6 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api): plain, no ad network. Loads succeed at
-// once and raise OnAdLoaded; Show prints which ad it showed.
+// once and raise OnAdLoaded; Show prints which ad it showed. An interstitial shows once: after
+// that it loads nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -48,9 +49,10 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         public event EventHandler<EventArgs> OnAdLoaded;
+        bool shown;
         public InterstitialAd(string adUnitId) { }
-        public void LoadAd(AdRequest request) => OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        public void Show() => Debug.Log("AdMob: interstitial shown");
+        public void LoadAd(AdRequest request) { if (!shown) OnAdLoaded?.Invoke(this, EventArgs.Empty); }
+        public void Show() { shown = true; Debug.Log("AdMob: interstitial shown"); }
     }
 
     public class RewardBasedVideoAd

@@ -12,12 +12,14 @@ public class DeathTests
         GameManager.instance.iScore = 4;
         play.MeetHeadRising();
         Assert.Equal("0_die", PlayerController.instance.HEAD.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
-        Assert.False(AudioManager.instance.audioOnGame.GetComponent<AudioSource>().isPlaying);
         play.Run("wait 1");
         Assert.NotEqual(CameraManager.instance.lowY, CameraManager.instance.transform.position.y);
+        Assert.True(play.Until(() => !AudioManager.instance.audioOnGame.GetComponent<AudioSource>().isPlaying, 15));
         Assert.True(play.Until(() => play.Hero.eulerAngles.z == 270, 40));
-        string printed = play.Run("wait 300");
+        string printed = play.Run("wait 300", "show");
         Assert.Contains("StartApp: ad shown", printed);
+        Assert.Contains("endGameClip", printed);
+        Assert.DoesNotContain("endGameClip x", printed);
         Assert.Equal(1.5f, play.Hero.position.y, 3);
         Assert.Equal(0, GamePlayManager.instance.UiPanelEndGame.transform.localPosition.y);
         Assert.Equal("4", play.Text("txtScoreEndGame"));
@@ -66,6 +68,7 @@ public class DeathTests
         using var play = new Play();
         Assert.Contains("StartApp: ad loaded", play.Started);
         Assert.Contains("AdMob: banner shown", Capture(play, () => AdmobManager.instance.ShowBannerAd()));
+        Assert.Contains("AdMob: interstitial shown", Capture(play, () => AdmobManager.instance.ShowVideoAd()));
         Assert.Contains("AdMob: interstitial shown", Capture(play, () => AdmobManager.instance.ShowVideoAd()));
         Assert.DoesNotContain("AdMob", Capture(play, () => AdmobManager.instance.ShowRewardAd()));
         string rewarded = Capture(play, () => { AdmobManager.instance.LoadRewardAd(); AdmobManager.instance.ShowRewardAd(); });

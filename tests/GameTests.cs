@@ -107,6 +107,23 @@ public class PlayTests
     }
 
     [Fact]
+    public void AnEnemyHitAgainWithinTheHitTimeGoesBackToItsOwnAnimation()
+    {
+        using var play = new Play();
+        play.Run("tap TapToPlayClick", "wait 2");
+        EnemyController alpaca = play.Spawn("Alpaca", new Vector3(play.Hero.position.x, 1.5f, 0));
+        alpaca.hp = 30;
+        Assert.True(play.Until(() => alpaca.hp < 30, 200));
+        GameObject clone = SkillController.instance.SKILL3;
+        clone.SetActive(true);
+        clone.transform.position = alpaca.transform.position;
+        play.Run("wait 1");
+        Assert.Equal(10, alpaca.hp);
+        play.Run("wait 15");
+        Assert.Equal("move", alpaca.GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+    }
+
+    [Fact]
     public void TheWeaponCollectsGoldAndGemsAndGoldLeftLyingGoesBack()
     {
         using var play = new Play();
@@ -154,6 +171,8 @@ public class FieldTests
         var ironPig = play.Spawn("IronPig", new Vector3(10, 1.5f, 0));
         var seen = new System.Collections.Generic.HashSet<string>();
         float beeLow = 99, chickHigh = 0, buffalowHigh = 0, birdY = 0;
+        var beeRests = new System.Collections.Generic.List<int>();
+        bool beeDown = false;
         float crowNear = Vector3.Distance(crow.transform.position, play.Hero.position);
         for (int frame = 1; frame <= 900; frame++)
         {
@@ -164,6 +183,9 @@ public class FieldTests
             if (alpaca.transform.eulerAngles.y < 90 && alpaca.transform.position.x > 3) seen.Add("Alpaca turned");
             beeLow = System.Math.Min(beeLow, bee.transform.position.y);
             if (beeLow < 8.01f && bee.transform.position.y > 8.9f) seen.Add("Bee back up");
+            if (bee.transform.position.y == 8 && !beeDown) beeRests.Add(0);
+            beeDown = bee.transform.position.y == 8;
+            if (beeDown) beeRests[beeRests.Count - 1]++;
             chickHigh = System.Math.Max(chickHigh, chick.transform.position.y);
             buffalowHigh = System.Math.Max(buffalowHigh, buffalow.transform.position.y);
             if (frame == 200) birdY = bird.transform.position.y;
@@ -183,6 +205,7 @@ public class FieldTests
         Assert.Contains("Buffalow pow", seen);
         Assert.True(buffalowHigh > 2);
         Assert.Contains("Bee back up", seen);
+        Assert.Equal(beeRests[1], beeRests[0]);
         Assert.Equal(6, birdY, 2);
         Assert.True(crowNear < 1.5f);
         Assert.Contains("Vampire back", seen);
@@ -190,6 +213,40 @@ public class FieldTests
         Assert.Contains("BulletPig up", seen);
         Assert.False(owl.gameObject.activeSelf);
         Assert.Equal("Owl", owl.transform.parent.name);
+    }
+
+    [Fact]
+    public void AnEnemyThatStepsPastTheFrameEdgeIsHeldInside()
+    {
+        using var play = new Play();
+        play.Run("wait 2");
+        play.Host.Scene.Hero.SetActive(false);
+        var pig = play.Spawn("Pig", new Vector3(-5, 1.5f, 0));
+        play.Run("wait 1");
+        pig.transform.position = new Vector3(pig.xMin + 0.15f, 1.5f, 0);
+        pig.transform.rotation = Quaternion.identity;
+        pig.speed = 10;
+        play.Run("wait 100");
+        Assert.True(pig.gameObject.activeSelf);
+        Assert.InRange(pig.transform.position.x, pig.xMin, pig.xMax);
+    }
+
+    [Fact]
+    public void ABossKilledAgainFlickersBeforeItGoesBack()
+    {
+        using var play = new Play();
+        play.Run("wait 2");
+        play.Host.Scene.Hero.SetActive(false);
+        play.Spawn("IronPig", new Vector3(-4, 1.5f, 0));
+        for (int life = 1; life <= 2; life++)
+        {
+            EnemyController boss = play.Spawn("IronPig", new Vector3(0, 1.5f, 0));
+            play.Run("wait 1");
+            boss.EnemyDie();
+            play.Run("wait 100");
+            Assert.True(boss.gameObject.activeSelf);
+            Assert.True(play.Until(() => !boss.gameObject.activeSelf, 200));
+        }
     }
 }
 
