@@ -50,6 +50,7 @@ public class EffManager : MonoBehaviour
         EffWepon.transform.position = vt;
         EffWepon.GetComponent<tk2dSpriteAnimator>().Play(nameAnim);
 
+        StopAllCoroutines();
         StartCoroutine(this.pollingEff());
     }
 

@@ -53,7 +53,7 @@ public class PoolAll : MonoBehaviour {
 						ROOM_GEM_POOL.GetChild(0).GetComponent<Rigidbody2D>().velocity = (Vector2)(vtRanGold * (bounceGold + Random.Range(-100, 101) / 100f));
 						
 						ROOM_GEM_POOL.GetChild(0).parent = ROOM_GOLD_SHOW;
-                        
+						ROOM_GOLD_POOL.GetChild(0).gameObject.SetActive(false);
 					}else
 					{
 						ROOM_GOLD_POOL.GetChild(0).GetComponent<Rigidbody2D>().velocity = (Vector2)(vtRanGold * (bounceGold + Random.Range(-100, 101) / 100f));

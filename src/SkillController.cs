@@ -59,11 +59,13 @@ public class SkillController : MonoBehaviour {
 			spr.SetSprite(idSkinSpawnNow);
 			transform.position = posSkill;
 			oldPosSkill = transform.position;
+			xRan = 0;
 			// Random.Range with ints excludes the upper bound, so this yields -1, 0 or 1; zero is
 			// rejected so the pickup drifts left or right.
 			while(xRan == 0){
 				xRan = Random.Range(-1,2);
 			}
+			StopCoroutine("setBackSkill");
 			StartCoroutine(moveSkill());
 		}
 	}
@@ -85,7 +87,7 @@ public class SkillController : MonoBehaviour {
 			StartCoroutine(moveSkill());
 		}else{
 			cir2D.enabled = true;
-			StartCoroutine(setBackSkill());
+			StartCoroutine("setBackSkill");
 		}
 	}
 

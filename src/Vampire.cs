@@ -66,7 +66,7 @@ public class Vampire : MonoBehaviour
     {
         if (countTimeHide > 0)
         {
-            countTimeHide -= Time.fixedDeltaTime;
+            countTimeHide -= Time.deltaTime;
         }
 
         return countTimeHide;

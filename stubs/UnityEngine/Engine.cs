@@ -139,9 +139,9 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, System.Collections.IEnumerator routine)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, System.Collections.IEnumerator routine, string name = null)
         {
-            var c = new Coroutine { owner = owner };
+            var c = new Coroutine { owner = owner, name = name };
             c.stack.Push(routine);
             coroutines.Add(c);
             c.Advance();
@@ -160,6 +160,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
+        internal string name;
         internal Stack<System.Collections.IEnumerator> stack = new Stack<System.Collections.IEnumerator>();
         internal bool done;
         object waitFor;

@@ -136,7 +136,10 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(System.Collections.IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName) =>
-            Engine.StartCoroutine(this, (System.Collections.IEnumerator)Engine.Find(GetType(), methodName).Invoke(this, null));
+            Engine.StartCoroutine(this, (System.Collections.IEnumerator)Engine.Find(GetType(), methodName).Invoke(this, null), methodName);
+        /// <summary>Stops the coroutines started by this method name.</summary>
+        public void StopCoroutine(string methodName) => Engine.coroutines.RemoveAll(c => c.owner == this && c.name == methodName);
+        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 
         public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.now + time, rate = -1 });
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.now + time, rate = repeatRate });
