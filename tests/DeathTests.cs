@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 7, 8 and 16, and the rules they rest on.
+// Death, continuing and the ads, and the rules they rest on.
 public class DeathTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 6, 9, 10, 11 and 15, and the rules they rest on.
+// Launch, play, the field, the menu, music, rate and missions, and the rules they rest on.
 public class GameTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-// Job 17: with isLoadLocal off, the tables come from the data host.
+// Remote data: with isLoadLocal off, the tables come from the data host.
 public class RemoteTests
 {
     static int FreePort()

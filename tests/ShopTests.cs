@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12, 13 and 14, and the rules they rest on.
+// The shop, upgrades and power-ups, and the rules they rest on.
 public class ShopTests
 {
     static string Point(Play play, int item)
