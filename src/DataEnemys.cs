@@ -28,20 +28,15 @@ public class DataEnemys
         for (int i = 0; i < arrNodes.Count; i++)
         {
             // lay id
-            int id;
-            id = arrNodes[i]["id"].AsInt;
+            int id = arrNodes[i]["id"].AsInt;
             // lay name
-            string name;
-            name = (string)arrNodes[i]["name"];
+            string name = arrNodes[i]["name"];
             // lay hp
-            float hp;
-            hp = arrNodes[i]["hp"].AsFloat;
+            float hp = arrNodes[i]["hp"].AsFloat;
             // lay speed
-            float speed;
-            speed = arrNodes[i]["speed"].AsFloat;
+            float speed = arrNodes[i]["speed"].AsFloat;
             // lay gold
-            int gold;
-            gold = arrNodes[i]["gold"].AsInt;
+            int gold = arrNodes[i]["gold"].AsInt;
             InfoEnemy enemy = new InfoEnemy(id, name, hp, speed, gold);
             listEnemys.Add(enemy);
         }

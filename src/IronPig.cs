@@ -38,8 +38,7 @@ public class IronPig : MonoBehaviour
         {
             float x1 = -CameraManager.instance.frame - 2;
             float x2 = CameraManager.instance.frame + 8.4f;
-            int ras = Random.Range(0, 2);
-            switch (ras)
+            switch (Random.Range(0, 2))
             {
                 case 0:
                     transform.position = new Vector3(x1, transform.position.y, 1);

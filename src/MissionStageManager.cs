@@ -70,8 +70,8 @@ public class MissionStageManager : MonoBehaviour {
       setMissionOn(strMissionOn);
     }
     if(getMissionRate() == string.Empty) {
-      string strMissionOn = "10-20-30-40-50-60-70-80";
-      setMissionRate(strMissionOn);
+      string strMissionRate = "10-20-30-40-50-60-70-80";
+      setMissionRate(strMissionRate);
     }
   }
 

@@ -211,8 +211,7 @@ public class ShopManager : MonoBehaviour {
 			{
 				if(System.Convert.ToInt32 (lstMyItem[j][0]) - 48 == idFocus)
 				{
-					string s;
-					s = lstMyItem[j][1].ToString();
+					string s = lstMyItem[j][1].ToString();
 					s = s.Replace('0','1');
 					sumMyItem += (lstMyItem[j][0]+""+s);
 				}else

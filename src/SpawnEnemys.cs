@@ -50,15 +50,14 @@ public class SpawnEnemys : MonoBehaviour
 
     public Vector3 getPosSpawn(int indexPos)
     {
-        Vector3 pos = Vector3.zero;
         for (int i = 0; i < lstIndexPos.Count; i++)
         {
             if (lstIndexPos[i].name == indexPos.ToString())
             {
-                return pos = lstIndexPos[i].position;
+                return lstIndexPos[i].position;
             }
         }
-        return pos;
+        return Vector3.zero;
     }
 
     public void spawnStage(int idStage)
