@@ -78,7 +78,7 @@ public class AdmobManager : MonoBehaviour {
         // These handlers are attached before any request, so no load event can arrive without a
         // handler to show the ad.
         m_BannerAd.OnAdLoaded += OnBannerAdLoaded;
-        m_VideoAd.OnAdLoaded += OnVideoAdLoaded;;
+        m_VideoAd.OnAdLoaded += OnVideoAdLoaded;
 
 
     }

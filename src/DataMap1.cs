@@ -34,7 +34,7 @@ public class DataMap1 {
 		for (int i = 0; i < listStages.Count; i++) {
 
 			int idS = listStages[i]["id"].AsInt;
-			string name = (string) listStages[i]["name"];
+			string name = listStages[i]["name"];
 
 			JSONArray listWaves = listStages[i]["waves"].AsArray;
 

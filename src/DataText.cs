@@ -29,12 +29,12 @@ public class DataText {
 		for (int i = 0; i < listContenText.Count; i++) {
 
 			int id = listContenText[i]["id"].AsInt;
-			string s0 = (string) listContenText[i]["s0"];
-			string s1 = (string) listContenText[i]["s1"];
-			string s2 = (string) listContenText[i]["s2"];
-			string s3 = (string) listContenText[i]["s3"];
-			string s4 = (string) listContenText[i]["s4"];
-			string s5 = (string) listContenText[i]["s5"];
+			string s0 = listContenText[i]["s0"];
+			string s1 = listContenText[i]["s1"];
+			string s2 = listContenText[i]["s2"];
+			string s3 = listContenText[i]["s3"];
+			string s4 = listContenText[i]["s4"];
+			string s5 = listContenText[i]["s5"];
 
 
 			infoTextConten infotext = new infoTextConten (id, s0, s1, s2, s3, s4, s5);

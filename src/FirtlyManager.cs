@@ -71,7 +71,7 @@ public class FirtlyManager : MonoBehaviour {
         UiFirtUp.transform.Translate(Vector3.down*speedMoveUi*Time.deltaTime);
         StartCoroutine(movingLogo());
       } else {
-        UiFirtUp.transform.localPosition = new Vector3(UiFirtUp.transform.localPosition.x, 0, UiFirtUp.transform.localPosition.z);;
+        UiFirtUp.transform.localPosition = new Vector3(UiFirtUp.transform.localPosition.x, 0, UiFirtUp.transform.localPosition.z);
       }
     } else {
       if(UiFirtUp.transform.localPosition.y < 5) {

@@ -159,7 +159,7 @@ public class GetDataFromDropbox : MonoBehaviour {
 
 		for (int i = 0; i < numEnemy; i++) {
 
-			GameObject goEnemy = (GameObject) GameObject.Instantiate (goLoad, vtRoomPool, Quaternion.identity);
+			GameObject goEnemy = GameObject.Instantiate (goLoad, vtRoomPool, Quaternion.identity);
 			goEnemy.name = nameEnemy;
 			goEnemy.transform.parent = trpoolme;
 			goEnemy.SetActive (false);

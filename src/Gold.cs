@@ -30,7 +30,7 @@ public class Gold : MonoBehaviour
 
     void Update()
     {
-        if (isRosObj == true && gameObject.name == "Gem")
+        if (isRosObj && gameObject.name == "Gem")
         {
             angle += ranRos;
             transform.rotation = Quaternion.Euler(0, 0, angle);

@@ -50,13 +50,13 @@ public class PoolAll : MonoBehaviour {
 						ROOM_GEM_POOL.GetChild(0).gameObject.SetActive(true);
 						ROOM_GEM_POOL.GetChild(0).position = new Vector3(vtGold.x, vtGold.y, Zstart + 0.01f);
 						ROOM_GEM_POOL.GetChild(0).GetComponent<Gold>().CombackPool();
-						ROOM_GEM_POOL.GetChild(0).GetComponent<Rigidbody2D>().velocity = (Vector2)(vtRanGold * (bounceGold + Random.Range(-100, 101) / 100f));
+						ROOM_GEM_POOL.GetChild(0).GetComponent<Rigidbody2D>().velocity = vtRanGold * (bounceGold + Random.Range(-100, 101) / 100f);
 						
 						ROOM_GEM_POOL.GetChild(0).parent = ROOM_GOLD_SHOW;
 						ROOM_GOLD_POOL.GetChild(0).gameObject.SetActive(false);
 					}else
 					{
-						ROOM_GOLD_POOL.GetChild(0).GetComponent<Rigidbody2D>().velocity = (Vector2)(vtRanGold * (bounceGold + Random.Range(-100, 101) / 100f));
+						ROOM_GOLD_POOL.GetChild(0).GetComponent<Rigidbody2D>().velocity = vtRanGold * (bounceGold + Random.Range(-100, 101) / 100f);
 						ROOM_GOLD_POOL.GetChild(0).parent = ROOM_GOLD_SHOW;
 					}
 					
@@ -64,7 +64,7 @@ public class PoolAll : MonoBehaviour {
 				{
 					bounceGold = 3;
 					vtRanGold = new Vector3(Random.Range(-5, 11)/20f, Random.Range(100, 120)/100f , 0);
-					ROOM_GOLD_POOL.GetChild(0).GetComponent<Rigidbody2D>().velocity = (Vector2)(vtRanGold * (bounceGold + + Random.Range(-100, 101) / 100f));
+					ROOM_GOLD_POOL.GetChild(0).GetComponent<Rigidbody2D>().velocity = vtRanGold * (bounceGold + Random.Range(-100, 101) / 100f);
 					ROOM_GOLD_POOL.GetChild(0).parent = ROOM_GOLD_SHOW;
 				}
 

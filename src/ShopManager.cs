@@ -140,7 +140,7 @@ public class ShopManager : MonoBehaviour {
 	{
 		RaycastHit hit;
 		Ray rayLocal = Cam.ScreenCamera.ScreenPointToRay (Input.mousePosition);
-		if(Physics.Raycast(rayLocal, out hit) == true)
+		if(Physics.Raycast(rayLocal, out hit))
 		{
 			for (int i = 0; i < lstItemShop.Count; i++)
 			{

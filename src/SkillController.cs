@@ -83,7 +83,7 @@ public class SkillController : MonoBehaviour {
 				// Scale starts at 0.1 and grows 0.06 a step, reaching about 1 after 15 steps.
 				fScale += 0.06f;
 			}
-			transform.transform.localScale = new Vector3(fScale,fScale,fScale);
+			transform.localScale = new Vector3(fScale,fScale,fScale);
 			StartCoroutine(moveSkill());
 		}else{
 			cir2D.enabled = true;

@@ -55,7 +55,7 @@ public class WeaponController : MonoBehaviour {
 						isEnemy = true;
 						colli = coll;
 					} else if(coll.gameObject.tag == "ground"){
-						if(isEnemy == false){
+						if(!isEnemy){
 							colli = coll;
 						}
 					}
