@@ -11,8 +11,8 @@ public class AudioManager : MonoBehaviour {
   public GameObject audioOnGame;
   public GameObject audioEffect;
 
-  float vLumeMenu = 1;
-  float vLumeOnGame;
+  float volumeMenu = 1;
+  float volumeOnGame;
 
   void Awake(){
     if(instance == null) {
@@ -37,17 +37,17 @@ public class AudioManager : MonoBehaviour {
   IEnumerator slowMenu(bool isSlowDown) {
     if(isSlowDown) {
       yield return new WaitForSeconds(Time.deltaTime/2);
-      if(vLumeMenu < 1) {
-        vLumeMenu += 0.010f;
-        audioMenu.GetComponent<AudioSource>().volume = vLumeMenu;
+      if(volumeMenu < 1) {
+        volumeMenu += 0.010f;
+        audioMenu.GetComponent<AudioSource>().volume = volumeMenu;
         StartCoroutine(slowMenu(isSlowDown));
       }
     } else {
       yield return new WaitForSeconds(Time.deltaTime/2);
-      if(vLumeMenu > 0) {
-        vLumeMenu -= 0.1f;
-        audioMenu.GetComponent<AudioSource>().volume = vLumeMenu;
-        if(vLumeMenu <= 0) {
+      if(volumeMenu > 0) {
+        volumeMenu -= 0.1f;
+        audioMenu.GetComponent<AudioSource>().volume = volumeMenu;
+        if(volumeMenu <= 0) {
           audioMenu.GetComponent<AudioSource>().Stop();
         }
         StartCoroutine(slowMenu(isSlowDown));
@@ -63,20 +63,20 @@ public class AudioManager : MonoBehaviour {
   }
 
   IEnumerator slowOnGame(bool isSlowDown) {
-    audioOnGame.GetComponent<AudioSource>().volume = vLumeOnGame;
+    audioOnGame.GetComponent<AudioSource>().volume = volumeOnGame;
     if(isSlowDown) {
       yield return new WaitForSeconds(Time.deltaTime/2);
-      if(vLumeOnGame < 1) {
-        vLumeOnGame += 0.010f;
-        audioOnGame.GetComponent<AudioSource>().volume = vLumeOnGame;
+      if(volumeOnGame < 1) {
+        volumeOnGame += 0.010f;
+        audioOnGame.GetComponent<AudioSource>().volume = volumeOnGame;
         StartCoroutine(slowOnGame(isSlowDown));
       }
     } else {
       yield return new WaitForSeconds(Time.deltaTime/2);
-      if(vLumeOnGame > 0) {
-        vLumeOnGame -= 0.1f;
-          audioOnGame.GetComponent<AudioSource>().volume = vLumeOnGame;
-        if(vLumeOnGame <= 0) {
+      if(volumeOnGame > 0) {
+        volumeOnGame -= 0.1f;
+          audioOnGame.GetComponent<AudioSource>().volume = volumeOnGame;
+        if(volumeOnGame <= 0) {
           audioOnGame.GetComponent<AudioSource>().Stop();
         }
         StartCoroutine(slowOnGame(isSlowDown));
@@ -84,10 +84,10 @@ public class AudioManager : MonoBehaviour {
     }
   }
 
-  public void setMusicAndSound(bool isMute1, bool isMute2, bool isMute3) {
-    audioMenu.GetComponent<AudioSource>().mute = isMute1;
-    audioOnGame.GetComponent<AudioSource>().mute = isMute2;
-    audioEffect.GetComponent<AudioSource>().mute = isMute3;
+  public void setMusicAndSound(bool isMuteMenu, bool isMuteOnGame, bool isMuteEffect) {
+    audioMenu.GetComponent<AudioSource>().mute = isMuteMenu;
+    audioOnGame.GetComponent<AudioSource>().mute = isMuteOnGame;
+    audioEffect.GetComponent<AudioSource>().mute = isMuteEffect;
   }
 
 }

@@ -156,9 +156,9 @@ public class CharSkill : MonoBehaviour
     {
 
         if(isJumpUp){
-            valueCountJump = DG.Tweening.DOVirtual.EasedValue(startJump, endJump, countTimeJump / timeJump, Ease.OutCirc);
+            valueCountJump = DOVirtual.EasedValue(startJump, endJump, countTimeJump / timeJump, Ease.OutCirc);
         }else{
-            valueCountJump = DG.Tweening.DOVirtual.EasedValue(startJump, endJump, countTimeJump / timeJump, curveJumpDown); 
+            valueCountJump = DOVirtual.EasedValue(startJump, endJump, countTimeJump / timeJump, curveJumpDown); 
         }
         
         transform.position = new Vector3(transform.position.x, valueCountJump, transform.position.z);

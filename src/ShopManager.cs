@@ -297,33 +297,33 @@ public class ShopManager : MonoBehaviour {
 
 	void setPosContent()
 	{
-		float sss = 0;
+		float xPosContent = 0;
 		switch (GameManager.instance.getUsingItem ()) {
 		case 0:
-			sss = 0;
+			xPosContent = 0;
 			break;
 		case 1:
-			sss = 0;
+			xPosContent = 0;
 			break;
 		case 2:
-			sss = -1.6f;
+			xPosContent = -1.6f;
 			break;
 		case 3:
-			sss = -3.6f;
+			xPosContent = -3.6f;
 			break;
 		case 4:
-			sss = -5.6f;
+			xPosContent = -5.6f;
 			break;
 		case 5:
-			sss = -6.88859f;
+			xPosContent = -6.88859f;
 			break;
 		case 6:
-			sss = -6.88859f;
+			xPosContent = -6.88859f;
 			break;
 		default:
-			sss = 0;
+			xPosContent = 0;
 			break;
 		}
-		Content.transform.localPosition = new Vector3 (sss, Content.transform.localPosition.y, Content.transform.localPosition.z);
+		Content.transform.localPosition = new Vector3 (xPosContent, Content.transform.localPosition.y, Content.transform.localPosition.z);
 	}
 }

@@ -5,6 +5,8 @@
  * and setTimeSkillOnGame must run first, since they fill the owned pickup ids and the durations.
  */
 using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
 
 public class SkillController : MonoBehaviour {
 	public static SkillController instance;
@@ -19,7 +21,7 @@ public class SkillController : MonoBehaviour {
 	public static bool isTuyet;
 	public static bool isPhanThan;
 
-	private System.Collections.Generic.List<int> lstTimeSkill = new System.Collections.Generic.List<int>(7){0,0,0,0,0,0};
+	private List<int> lstTimeSkill = new List<int>(7){0,0,0,0,0,0};
 	
 	private Vector3 oldPosSkill;
 	private float fScale;
@@ -28,7 +30,7 @@ public class SkillController : MonoBehaviour {
 	/// Sprite ids of the pickups the player owns; a spawn picks one at random, and that id becomes
 	/// idSkill when it is collected.
 	/// </summary>
-	public System.Collections.Generic.List<int> lstSkinnOn = new System.Collections.Generic.List<int>();
+	public List<int> lstSkinnOn = new List<int>();
 	private int xRan;
 
 	public void Awake(){
@@ -70,12 +72,12 @@ public class SkillController : MonoBehaviour {
 		}
 	}
 
-	private float timeShowCirSckill = 4;
+	private float timeShowCirSkill = 4;
 	/// <summary>
 	/// Runs one step per call and restarts itself each half frame until the pickup is more than 2
 	/// units from its spawn point, then enables collection.
 	/// </summary>
-	private System.Collections.IEnumerator moveSkill(){
+	private IEnumerator moveSkill(){
 		yield return new WaitForSeconds(Time.deltaTime / 2);
 		if(Vector3.Distance(oldPosSkill,transform.position) <= 2){
 			transform.Translate(new Vector3(xRan,1,oldPosSkill.z) * 5 * Time.deltaTime);
@@ -91,8 +93,8 @@ public class SkillController : MonoBehaviour {
 		}
 	}
 
-	private System.Collections.IEnumerator setBackSkill(){
-		yield return new WaitForSeconds(timeShowCirSckill);
+	private IEnumerator setBackSkill(){
+		yield return new WaitForSeconds(timeShowCirSkill);
 		transform.position = new Vector3(99,99,0);
 	}
 
@@ -140,7 +142,7 @@ public class SkillController : MonoBehaviour {
 		}
 	}
 
-	private System.Collections.IEnumerator timeEndSkill(){
+	private IEnumerator timeEndSkill(){
 		yield return new WaitForSeconds(lstTimeSkill[idSkill-1]);
 		Debug.Log(lstTimeSkill[idSkill-1]);
 		switch(idSkill){
@@ -167,12 +169,12 @@ public class SkillController : MonoBehaviour {
 			break;
 		}
 		idSkill = -1;
-		SkillController.isSkill = false;
+		isSkill = false;
 	}
 
 	public void Skill1(float yGr,Vector3 tf){
 		if(idSkill == 0){
-			SkillController.isSkill = true;
+			isSkill = true;
 			Vector3 v3 = new Vector3(tf.x,0.25f + yGr,tf.z);
 			EffManager.instance.setEffWeapon("blast",v3);
 		}
@@ -180,7 +182,7 @@ public class SkillController : MonoBehaviour {
 
 	public void Skill2(float yGr,Vector3 tf){
 		if(idSkill == 1){
-			SkillController.isSkill = true;
+			isSkill = true;
 			Vector3 v3 = new Vector3(transform.position.x,yGr-0.2f,transform.position.z);
 			EffManager.instance.setEffWeapon("ground_3",v3);
 		}
@@ -199,12 +201,12 @@ public class SkillController : MonoBehaviour {
 	public void CheckSkillON(){
 		lstSkinnOn.Clear();
 		string myitem = GameManager.instance.getMyItem();
-		string[] skilka = myitem.Split('-');
+		string[] lstMyItem = myitem.Split('-');
 		// Starts at entry 1, so entry 0 is never read; an entry whose second character is '1' adds
 		// its first digit as an owned pickup id, so "41" adds 4.
-		for(int i = 1; i < skilka.Length ; i++){
-			if(skilka[i][1] == '1'){
-				lstSkinnOn.Add(skilka[i][0] - 48);
+		for(int i = 1; i < lstMyItem.Length ; i++){
+			if(lstMyItem[i][1] == '1'){
+				lstSkinnOn.Add(lstMyItem[i][0] - 48);
 			}
 		}
 	}
