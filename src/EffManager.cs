@@ -14,7 +14,7 @@ public class EffManager : MonoBehaviour
 
     public GameObject EffWepon;
 
-    private Vector3 ROOMPOLL = new Vector3(99, 99, 99);
+    private Vector3 ROOMPOOL = new Vector3(99, 99, 99);
 
     void Awake()
     {
@@ -32,7 +32,7 @@ public class EffManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        EffWepon.transform.position = ROOMPOLL;
+        EffWepon.transform.position = ROOMPOOL;
     }
 
     // Update is called once per frame
@@ -57,6 +57,6 @@ public class EffManager : MonoBehaviour
     IEnumerator pollingEff()
     {
         yield return new WaitForSeconds(0.31f);
-        EffWepon.transform.position = ROOMPOLL;
+        EffWepon.transform.position = ROOMPOOL;
     }
 }

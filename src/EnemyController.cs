@@ -216,7 +216,7 @@ public class EnemyController : MonoBehaviour
         box2D.isTrigger = false;
         anim.Play("move");
         transform.rotation = Quaternion.Euler(0, 0, 0);
-        transform.position = new Vector3(99, 99, 99);
+        transform.position = PoolAll.instance.vtROOMPOOL;
         gameObject.SetActive(false);
     }
 
